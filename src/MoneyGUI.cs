@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MoneyGUI : MonoBehaviour
+{
+	public float native_width = (float) 1280;
+	public float native_height = (float) 800;
+	public Texture2D Holder;
+	public GUISkin mySkin;
+	public Rect MoneyTexR = new Rect(0f,0f,0f,0f);
+	public Rect RankTexR = new Rect(0f,0f,0f,0f);
+	public Texture2D RankIcon;
+	public Rect RankIconR = new Rect(0f,0f,0f,0f);
+	public static int Rank;
+	public Rect RankLabelR = new Rect(0f,0f,0f,0f);
+	public static int Money;
+	public Rect MoneyLabelR = new Rect(0f,0f,0f,0f);
+	public Texture2D MoneyIcon;
+	public Rect MoneyIconR = new Rect(0f,0f,0f,0f);
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	/// <summary>
+	/// Rects are in a 1280x800 layout, scaled per axis to the screen. On 1920x1080, x scales by 1.5
+	/// and y by 1.35, so a rect at (100,100) lands at (150,135). Rects stretch with the screen
+	/// shape.
+	/// </summary>
+	public virtual void OnGUI()
+	{
+		float num=(float) Screen.width/this.native_width;
+		float num2=(float) Screen.height/this.native_height;
+		Vector3 identity=new Vector3((float)0,(float)0,(float)0);
+		Vector3 vector=new Vector3(num,num2,(float)1);
+		Matrix4x4 matrix4x=Matrix4x4.TRS(identity,Quaternion.identity,vector);
+		GUI.matrix=matrix4x;
+		GUI.DrawTexture(this.MoneyTexR,Holder,ScaleMode.ScaleToFit,true,(float)0);
+		GUI.DrawTexture(this.RankTexR,Holder,ScaleMode.ScaleToFit,true,(float)0);
+		GUI.DrawTexture(this.RankIconR,RankIcon,ScaleMode.ScaleToFit,true,(float)0);
+		// The skin needs at least three custom styles. Rank and Money are static, so every
+		// instance shows the same values.
+		GUI.Label(this.RankLabelR,Rank.ToString(),mySkin.customStyles[2]);
+		GUI.DrawTexture(this.MoneyIconR,MoneyIcon,ScaleMode.ScaleToFit,true,(float)0);
+		GUI.Label(this.MoneyLabelR,Money.ToString(),mySkin.customStyles[2]);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
