@@ -1,0 +1,4 @@
+// Stand-in for the camera's blur image effect (a renderer): an empty behaviour.
+using UnityEngine;
+
+public class BlurEffect : MonoBehaviour { }
