@@ -16,4 +16,13 @@ public class CarCheckpoint : MonoBehaviour {
 		startPos = transform.position;
 	}
 	
+	// Only the next checkpoint counts; entering checkpoint 0 counts a lap.
+	void OnTriggerEnter (Collider other) {
+		if(other.transform == checkPointArray[currentCheckpoint]) {
+			if(currentCheckpoint == 0)
+				currentLap++;
+			currentCheckpoint = (currentCheckpoint + 1) % checkPointArray.Length;
+		}
+	}
+	
 }

@@ -99,6 +99,7 @@ public class CarGUI : MonoBehaviour {
 		Time.timeScale = 1;
 		PlayService = GameObject.Find("PlayServices");
 		EnemyName = GameManager.EnemyName;
+		StartNow();
 	}
 	public void StartNow() {
 		start = true;

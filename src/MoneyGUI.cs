@@ -21,6 +21,8 @@ public class MoneyGUI : MonoBehaviour
 
 	public virtual void Start()
 	{
+		Money=PlayerPrefs.GetInt("Money");
+		Rank=PlayerPrefs.GetInt("Rank");
 	}
 
 	public virtual void Update()
