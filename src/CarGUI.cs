@@ -146,21 +146,20 @@ public class CarGUI : MonoBehaviour {
 				EnemyR = DownRect;
 				EnemyNameR = Name2;
 			}
-			// On a tie the player's picture takes the upper slot while names swap to the opposite
-			// rows.
+			// On a tie the player's picture and name take the upper slot.
 			if(myPos == EnemyPos) {
 				PlayerR = UpRect;
-				PlayerNameR = Name2;
+				PlayerNameR = Name1;
 				EnemyR = DownRect;
-				EnemyNameR = Name1;
+				EnemyNameR = Name2;
 			}
 		}
 		if(start) {
 			timecount = Time.time - starttime;
 			int Min = (int)Mathf.Floor(timecount/60);
 			int Sec = (int)(timecount%60);
-			// Third field is tenths of a second, not milliseconds; 75.34 s shows as 01:15:03.
-			int Mili = (int)(timecount*10%10);
+			// Third field is hundredths of a second; 75.34 s shows as 01:15:34.
+			int Mili = (int)(timecount*100%100);
 			TimeMiliSec = (long) ((timecount) * 1000);
 			timeCounter = string.Format("{0:00}:{1:00}:{2:00}",Min,Sec,Mili);
 		}
@@ -298,8 +297,8 @@ public class CarGUI : MonoBehaviour {
 				if(PlayerPrefs.HasKey("MyScore") ) {
 				int myScore = PlayerPrefs.GetInt("MyScore");
 				// Scores are stored in milliseconds; the stored value is replaced when the new
-				// time is equal or greater. The int cast wraps above about 24 days.
-				if(myScore <= TimeMiliSec) {
+				// time is lower. The int cast wraps above about 24 days.
+				if(myScore > TimeMiliSec) {
 					PlayService.SendMessage("SubmitScores", TimeMiliSec);
 					PlayerPrefs.SetInt("MyScore", (int)TimeMiliSec);
 				}
