@@ -29,6 +29,7 @@ public static partial class Host {
 	// LEVEL and the options that the game's other screens and the device set before it.
 	public static bool Start (params string[] args) {
 		options = args.Skip(1).ToArray();
+		moga = false;
 		return Load(args[0]);
 	}
 
