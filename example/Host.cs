@@ -10,7 +10,7 @@ public static partial class Host {
 	const string Commands = "commands: frames N, speed V, key K, axis NAME V, tilt X, touch Up|Down|none, click X Y, show";
 	const float CheckpointRadius = 8, WheelRadius = 0.35f;
 	public static string Level;
-	public static float Speed;
+	static float speed;
 	static string[] options = new string[0];
 	static bool moga;
 	static int next;
@@ -53,7 +53,7 @@ public static partial class Host {
 			}
 		}
 		Level = level;
-		Speed = next = 0;
+		speed = next = 0;
 		inside.Clear();
 		build();
 		Engine.Load();
@@ -65,7 +65,7 @@ public static partial class Host {
 		try {
 			switch(w[0]) {
 				case "frames": Frames(int.Parse(w[1])); break;
-				case "speed": Speed = float.Parse(w[1]); break;
+				case "speed": speed = float.Parse(w[1]); break;
 				case "key": Input.Press(Enum.Parse<KeyCode>(w[1])); break;
 				case "axis": Input.axes[w[1]] = float.Parse(w[2]); break;
 				case "tilt": Input.acceleration = new Vector3(float.Parse(w[1]), 0, 0); break;
@@ -97,17 +97,18 @@ public static partial class Host {
 		}
 	}
 
-	// The physics: the player's car moves along "_WayPoints" at Speed, with its wheels on the ground
+	// The physics: the player's car moves along "_WayPoints" at the speed set, with its wheels on the ground
 	// and turning to match, and enters the checkpoints that it comes near.
 	static void Drive () {
 		GameObject car = GameObject.FindWithTag("Player");
-		if(!car || car.GetComponent<Rigidbody>().isKinematic) return;
+		Rigidbody body = car ? car.GetComponent<Rigidbody>() : null;
+		if(!body || body.isKinematic) return;
 		Transform[] points = GameObject.Find("_WayPoints").GetComponentsInChildren<Transform>().Skip(1).ToArray();
 		Transform t = car.transform;
 		Vector3 to = points[next].position - t.position;
-		float step = Speed * Time.deltaTime;
+		float step = speed * Time.deltaTime;
 		t.rotation = Quaternion.LookRotation(to);
-		car.GetComponent<Rigidbody>().velocity = to / to.magnitude * (Time.deltaTime > 0 ? Speed : 0);
+		body.velocity = to / to.magnitude * (Time.deltaTime > 0 ? speed : 0);
 		if(step < to.magnitude)
 			t.position += to / to.magnitude * step;
 		else {
@@ -116,7 +117,7 @@ public static partial class Host {
 		}
 		foreach(WheelCollider wheel in car.GetComponentsInChildren<WheelCollider>()) {
 			wheel.isGrounded = true;
-			wheel.rpm = car.GetComponent<Rigidbody>().velocity.magnitude * 60 / (2 * (float)Math.PI * WheelRadius);
+			wheel.rpm = body.velocity.magnitude * 60 / (2 * (float)Math.PI * WheelRadius);
 		}
 		foreach(Collider c in GameObject.Find("Checkpoints").GetComponentsInChildren<Collider>()) {
 			bool near = (c.transform.position - t.position).magnitude < CheckpointRadius;
@@ -137,8 +138,9 @@ public static partial class Host {
 			PlayerCar_Script p = car.GetComponent<PlayerCar_Script>();
 			Console.WriteLine($"car at {car.transform.position}, gear {p.CurrentGear}, engine {p.EngineRPM:F0} rpm, torque {p.BackLeftWheel.motorTorque:F0}, steer {p.FrontLeftWheel.steerAngle:F1}, waypoints {p.myWayPoint}, lap {CarCheckpoint.currentLap}");
 		}
-		if(rival)
-			Console.WriteLine($"rival waypoints {rival.GetComponent<AICar_Script>().myWayPoint}, speed {rival.GetComponent<AICar_Script>().Speed}");
+		AICar_Script ai = rival ? rival.GetComponent<AICar_Script>() : null;
+		if(ai)
+			Console.WriteLine($"rival waypoints {ai.myWayPoint}, speed {ai.Speed}");
 		if(Camera.main)
 			Console.WriteLine("camera at " + Camera.main.transform.position);
 		Console.WriteLine("level " + Level);

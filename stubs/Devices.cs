@@ -92,8 +92,8 @@ namespace UnityEngine {
 	}
 	public class AudioSource : Behaviour {
 		public float pitch = 1;
-		public bool mute, isPlaying;
-		public void Play () { isPlaying = true; }
+		public bool mute;
+		public void Play () { }
 	}
 	public static class AudioListener {
 		public static bool pause;
