@@ -15,13 +15,12 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject;
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public override string name => gameObject.name;
 		public Transform transform => gameObject.transform;
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public GUITexture guiTexture => GetComponent<GUITexture>();
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent (Type type) => gameObject.GetComponent(type);
 		public void SendMessage (string method, object value = null) { gameObject.SendMessage(method, value); }
 	}
 
