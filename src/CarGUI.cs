@@ -111,9 +111,9 @@ public class CarGUI : MonoBehaviour {
 		if(Input.GetKeyUp (KeyCode.Escape) == b) {
 			PauseNow();
 		}
-		// Finish starts again on every frame while the lap count is 2; AddPrize guards itself with
-		// once, but the other steps in Finish run once per copy.
-		if(CarCheckpoint.currentLap == 2) {
+		// Finish starts once: its first step clears start, so later frames with the lap count at 2
+		// do not start it again.
+		if(CarCheckpoint.currentLap == 2 && start) {
 			StartCoroutine(Finish());
 		}
 		// Metres per second times 2.237 gives miles per hour, then scaled by 1.5 for display; 20

@@ -10,7 +10,7 @@ using Xunit;
 // Each test starts a level as the example does, with the state that lasts between levels cleared,
 // and ends with no message that nothing received.
 public abstract class GameTest : IDisposable {
-	readonly StringWriter output = new StringWriter();
+	protected readonly StringWriter output = new StringWriter();
 
 	protected GameTest () {
 		Console.SetOut(output);

@@ -30,7 +30,8 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
-	public void APlainWinPaysALossOrTieDoesNot () {
+	public void APlainWinPaysALossOrTieDoesNotAndEachShowsOneAd () {
+		int races = 0;
 		foreach(var (mine, won) in new[] { (6, true), (1, false), (2, false) }) {
 			PlayerPrefs.DeleteAll();
 			Finish(mine, "type=Challenge", "rival=Mia", "prize=300");
@@ -39,6 +40,7 @@ public class RuleTests : GameTest {
 			Assert.Equal("Menu", Host.Level);
 			Assert.Equal(won ? 300 : 0, PlayerPrefs.GetInt("Money"));
 			Assert.False(PlayerPrefs.HasKey("Mia"));
+			Assert.Equal(++races, output.ToString().Split("displayInterstital").Length - 1);
 		}
 	}
 
@@ -138,8 +140,8 @@ public class RuleTests : GameTest {
 		}
 	}
 
-	// A race that ends after half a second, the player's car at the given waypoint count and the
-	// rival's at 2, seen once the result is shown.
+	// A race that ends after half a second, paused and resumed on the line, the player's car at
+	// the given waypoint count and the rival's at 2, seen once the result is shown.
 	static void Finish (int mine, params string[] options) {
 		Host.Start(new[] { "Race" }.Concat(options).ToArray());
 		Run("frames 30");
@@ -147,7 +149,10 @@ public class RuleTests : GameTest {
 		if(GameObject.FindWithTag("Enemy"))
 			Of<AICar_Script>("Enemy").myWayPoint = 2;
 		Run("frames 1");
+		Run("key Escape", "frames 1");
 		CarCheckpoint.currentLap = 2;
+		Run("frames 30");
+		Click(Of<CarGUI>("Player").ResumeR);
 		Run("frames 80");
 	}
 }
