@@ -12,11 +12,12 @@ public class AICar_Script : MonoBehaviour {
 	private int currentWaypoint = 0;
 	
 	void Start () {
-		// Gathered as PlayerCar_Script gathers them: the container, first, drops out and the last
-		// waypoint stands twice, so both cars count alike.
-		waypoints = GameObject.Find("_WayPoints").GetComponentsInChildren<Transform>();
-		for(int i = 1; i < waypoints.Length; i++)
-			waypoints[i - 1] = waypoints[i];
+		// Gathered as PlayerCar_Script gathers them: the container, first, drops out, so both cars
+		// count alike.
+		Transform[] found = GameObject.Find("_WayPoints").GetComponentsInChildren<Transform>();
+		waypoints = new Transform[found.Length - 1];
+		for(int i = 1; i < found.Length; i++)
+			waypoints[i - 1] = found[i];
 	}
 	
 	void Update () {

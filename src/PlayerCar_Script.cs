@@ -251,7 +251,7 @@ public class PlayerCar_Script : MonoBehaviour
     {
         Transform[] PotentialWaypoints = waypointContainer.GetComponentsInChildren<Transform>();
 
-        waypoints = waypointContainer.GetComponentsInChildren<Transform>();
+        waypoints = new Transform[PotentialWaypoints.Length - 1];
 
         int counter = 0;
 
