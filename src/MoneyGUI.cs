@@ -4,8 +4,8 @@ using UnityEngine;
 [Serializable]
 public class MoneyGUI : MonoBehaviour
 {
-	public float native_width = (float) 1280;
-	public float native_height = (float) 800;
+	public float native_width = 1280;
+	public float native_height = 800;
 	public Texture2D Holder;
 	public GUISkin mySkin;
 	public Rect MoneyTexR = new Rect(0f,0f,0f,0f);
@@ -36,19 +36,16 @@ public class MoneyGUI : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		float num=(float) Screen.width/this.native_width;
-		float num2=(float) Screen.height/this.native_height;
-		Vector3 identity=new Vector3((float)0,(float)0,(float)0);
-		Vector3 vector=new Vector3(num,num2,(float)1);
-		Matrix4x4 matrix4x=Matrix4x4.TRS(identity,Quaternion.identity,vector);
-		GUI.matrix=matrix4x;
-		GUI.DrawTexture(this.MoneyTexR,Holder,ScaleMode.ScaleToFit,true,(float)0);
-		GUI.DrawTexture(this.RankTexR,Holder,ScaleMode.ScaleToFit,true,(float)0);
-		GUI.DrawTexture(this.RankIconR,RankIcon,ScaleMode.ScaleToFit,true,(float)0);
+		float rx=Screen.width/this.native_width;
+		float ry=Screen.height/this.native_height;
+		GUI.matrix=Matrix4x4.TRS(new Vector3(0,0,0),Quaternion.identity,new Vector3(rx,ry,1));
+		GUI.DrawTexture(this.MoneyTexR,Holder,ScaleMode.ScaleToFit,true,0);
+		GUI.DrawTexture(this.RankTexR,Holder,ScaleMode.ScaleToFit,true,0);
+		GUI.DrawTexture(this.RankIconR,RankIcon,ScaleMode.ScaleToFit,true,0);
 		// The skin needs at least three custom styles. Rank and Money are static, so every
 		// instance shows the same values.
 		GUI.Label(this.RankLabelR,Rank.ToString(),mySkin.customStyles[2]);
-		GUI.DrawTexture(this.MoneyIconR,MoneyIcon,ScaleMode.ScaleToFit,true,(float)0);
+		GUI.DrawTexture(this.MoneyIconR,MoneyIcon,ScaleMode.ScaleToFit,true,0);
 		GUI.Label(this.MoneyLabelR,Money.ToString(),mySkin.customStyles[2]);
 	}
 
