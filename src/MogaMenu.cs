@@ -38,11 +38,11 @@ public class MogaMenu : MonoBehaviour
 		mogaManagerObject=GameObject.Find("MogaControllerManager");
 		GUManagerGO=GameObject.Find("GUI");
 		Input=(Moga_Input) gameObject.GetComponent(typeof(Moga_Input));
-		if( (bool) mogaManagerObject )
+		if( mogaManagerObject )
 		{
 			mogaManagerScript=mogaManagerObject.GetComponent<Moga_ControllerManager>();
 			mogaFound=mogaManagerScript.isControllerConnected();
-			if( (bool) mogaManagerScript )
+			if( mogaManagerScript )
 			{
 				Moga_Input.RegisterMogaController();
 				this.Up=mogaManagerScript.p1ButtonDPadUp;
@@ -69,7 +69,7 @@ public class MogaMenu : MonoBehaviour
 	{
 		if( mogaFound )
 		{
-			if( (bool) SelectedButton )
+			if( SelectedButton )
 			{
 				if( Moga_Input.GetKeyDown(this.ButtonA) )
 				{

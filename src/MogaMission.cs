@@ -17,13 +17,13 @@ public class MogaMission : MonoBehaviour
 
 		Input=(Moga_Input) gameObject.GetComponent(typeof(Moga_Input));
 
-		if( (bool) mogaManagerObject )
+		if( mogaManagerObject )
 		{
 			mogaManagerScript=mogaManagerObject.GetComponent<Moga_ControllerManager>();
 
 			mogaFound=mogaManagerScript.isControllerConnected();
 
-			if( (bool) mogaManagerScript )
+			if( mogaManagerScript )
 			{
 				Moga_Input.RegisterMogaController();
 
