@@ -107,8 +107,7 @@ public class CarGUI : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		bool b = true;
-		if(Input.GetKeyUp (KeyCode.Escape) == b) {
+		if(Input.GetKeyUp (KeyCode.Escape)) {
 			PauseNow();
 		}
 		// Finish starts once: its first step clears start, so later frames with the lap count at 2
@@ -272,10 +271,10 @@ public class CarGUI : MonoBehaviour {
 				// Mission level only advances after a boss win, and isBoss is cleared so it cannot
 				// advance twice.
 				if(GameManager.isBoss) {
-					int Index = 0;
-					Index = PlayerPrefs.GetInt("Mission");
-					Index = Index + 1;
-				PlayerPrefs.SetInt("Mission", Index);
+					int Mission = 0;
+					Mission = PlayerPrefs.GetInt("Mission");
+					Mission = Mission + 1;
+				PlayerPrefs.SetInt("Mission", Mission);
 				GameManager.isBoss = false;
 				}
 			}
