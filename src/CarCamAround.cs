@@ -50,10 +50,10 @@ public class CarCamAround : MonoBehaviour {
 		
 		// Looks at the target's ground point (y zeroed) so the camera tilts down toward the car's
 		// base.
-		Vector3 lol = target.position;
-		lol.y = 0;
+		Vector3 groundPoint = target.position;
+		groundPoint.y = 0;
 		
-		transform.LookAt(lol);
+		transform.LookAt(groundPoint);
 	}
 	
 }
